@@ -111,6 +111,8 @@ public class MainMenuScript : MonoBehaviour {
 		if (ExitDialog) return;
 		GUI.DrawTexture(TitleTexRect.rect, TitleTex);
 		MapMenu();
+		if(GUI.Button(TileBtnRect.rect, string.Empty, GUIStyle.none))
+			showAbout = true;
 		if(showAbout) {
 			ShowAboutWindow();
 		}

@@ -1,0 +1,145 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the engine's part. It loads scene 0 (built by Scenes), then runs the commands
+/// read from standard input, one a line, until the input ends or the game quits.
+/// </summary>
+public static class Program
+{
+	const string Commands = "commands: frames N | click X Y | key NAME | touch X Y | release | tilt X | steer X | speed V | hit NAME | pickup | call OBJECT METHOD [ARG] | show | state";
+
+	public static void Main(string[] args)
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		Engine.Start(Scenes.Build, args.Length > 0 ? args[0] : null);
+		string line;
+		while (!Engine.quit && (line = Console.ReadLine()) != null)
+		{
+			string[] word = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			try
+			{
+				if (word.Length > 0 && !Run(word))
+					Console.WriteLine(Commands);
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				Console.WriteLine(Commands);
+			}
+		}
+	}
+
+	static bool Run(string[] word)
+	{
+		switch (word[0])
+		{
+			case "frames":
+				for (int i = int.Parse(word[1]); i > 0 && !Engine.quit; i--)
+					Engine.Frame();
+				return true;
+			case "click": Engine.Click(float.Parse(word[1]), float.Parse(word[2])); return true;
+			case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), word[1])); return true;
+			case "touch": Engine.Touch(float.Parse(word[1]), float.Parse(word[2])); return true;
+			case "release": Engine.Release(); return true;
+			case "tilt": Engine.Tilt(float.Parse(word[1])); return true;
+			case "steer": Engine.Steer(float.Parse(word[1])); return true;
+			case "speed": Speed(float.Parse(word[1])); return true;
+			case "hit": Hit(word[1]); return true;
+			case "pickup": Pickup(); return true;
+			case "call": Call(word[1], word[2], word.Length > 3 ? word[3] : null); return true;
+			case "show": Show(); return true;
+			case "state": State(); return true;
+		}
+		return false;
+	}
+
+	static GameObject Bike() { return GameObject.Find(GameControl.PlayerBike); }
+
+	/// <summary>The physics' part: the chosen bike moves at v along z, its rear wheel rolling with it.</summary>
+	public static void Speed(float v)
+	{
+		Bike().GetComponent<Rigidbody>().velocity = new Vector3(0, 0, v);
+		PlayerBike_Script script = Bike().GetComponent<PlayerBike_Script>();
+		if (script != null)
+			script.RearWheel.rpm = v * 60 / (2 * (float)Math.PI * script.RearWheel.radius);
+	}
+
+	/// <summary>The chosen bike's body collides with the nearest active collider of that name; both sides are told.</summary>
+	public static void Hit(string name)
+	{
+		Collider body = Bike().transform.Find("BodyCollider").GetComponent<Collider>();
+		Collider other = Nearest(name, false);
+		if (other == null)
+		{
+			Console.WriteLine("no active " + name);
+			return;
+		}
+		Engine.SendMessage(Bike(), "OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { thisCollider = body, otherCollider = other } } });
+		Transform hit = other.transform;
+		while (hit.parent != null && hit.GetComponent<Rigidbody>() == null)
+			hit = hit.parent;
+		Engine.SendMessage(hit.gameObject, "OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { thisCollider = other, otherCollider = body } } });
+	}
+
+	/// <summary>The chosen bike rides into the nearest active coin ahead of it.</summary>
+	public static void Pickup()
+	{
+		Collider coin = Nearest("Coin(Clone)", true);
+		if (coin == null)
+		{
+			Console.WriteLine("no coin ahead");
+			return;
+		}
+		Bike().transform.position = coin.transform.position;
+		Engine.SendMessage(coin.gameObject, "OnTriggerEnter", Bike().transform.Find("BodyCollider").GetComponent<Collider>());
+	}
+
+	static Collider Nearest(string name, bool ahead)
+	{
+		Vector3 bike = Bike().transform.position;
+		return Engine.sceneObjects
+			.Where(o => o.name == name && o.activeInHierarchy && o.GetComponent<Collider>() != null && (!ahead || o.transform.position.z >= bike.z))
+			.OrderBy(o => (o.transform.position - bike).magnitude)
+			.Select(o => o.GetComponent<Collider>())
+			.FirstOrDefault();
+	}
+
+	/// <summary>Starts a public method of a script on the named object, as another script would with StartCoroutine.</summary>
+	static void Call(string objectName, string method, string argument)
+	{
+		GameObject go = GameObject.Find(objectName);
+		MonoBehaviour script = go == null ? null : go.GetComponentsInChildren(typeof(MonoBehaviour)).Cast<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(method) != null);
+		if (script == null)
+			Console.WriteLine("no script with " + method + " on " + objectName);
+		else
+			script.StartCoroutine(method, argument);
+	}
+
+	static void Show()
+	{
+		foreach (Drawn d in Engine.drawn)
+			Console.WriteLine("{0,-8} {1,-28} {2}{3}", d.kind, d.rect, d.content, d.rotation != 0 ? "  rotated " + d.rotation.ToString("0.#") : "");
+	}
+
+	static void State()
+	{
+		GameControl game = GameControl.GetInstance();
+		Console.WriteLine("scene {0}  time {1:0.##}  timeScale {2}  AudioListener.pause {3}", Engine.scene, Time.time, Time.timeScale, AudioListener.pause);
+		Console.WriteLine("GameControl: PlayerBike {0}  ActiveTrack {1}  score {2}  coins {3}  Speed {4}  TopSpeed {5}  isBoosted {6}  isCrashed {7}",
+			GameControl.PlayerBike, GameControl.ActiveTrack, GameControl.score, GameControl.coins, game.Speed, game.TopSpeed, GameControl.isBoosted, game.isCrashed);
+		if (Engine.scene == 2 && Bike() != null)
+		{
+			PlayerBike_Script script = Bike().GetComponent<PlayerBike_Script>();
+			Console.WriteLine("bike {0}: position {1}  velocity {2}  gear {3}", GameControl.PlayerBike, Bike().transform.position,
+				Bike().GetComponent<Rigidbody>().velocity, script == null ? "-" : script.CurrentGear.ToString());
+			Console.WriteLine("camera: position {0}", GameObject.Find("Camera").transform.position);
+		}
+		var active = Engine.sceneObjects.Where(o => o.activeInHierarchy).ToList();
+		Console.WriteLine("road: " + string.Join(", ", active.Where(o => o.name.StartsWith("Track")).Select(o => o.name + " z " + o.transform.position.z)));
+		Console.WriteLine("vehicles: " + string.Join(", ", active.Where(o => o.name.StartsWith("Cartoon")).Select(o => o.name + " " + o.transform.position)));
+		Console.WriteLine("coins: " + string.Join(", ", active.Where(o => o.name == "Coin(Clone)").Select(o => o.transform.position)));
+		Console.WriteLine("PlayerPrefs: " + string.Join(", ", PlayerPrefs.all.Select(p => p.Key + "=" + p.Value)));
+	}
+}

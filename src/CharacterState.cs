@@ -1,0 +1,6 @@
+// The rider's turn animation.
+public enum CharacterState {
+	Idle,
+	Left,
+	Right
+}

@@ -1,0 +1,5 @@
+public enum PlayerBikes {
+	GANGBIKE,
+	SUPERBIKE,
+	DIRTBIKE
+}
