@@ -33,6 +33,11 @@ public static class Program
 
 	static bool Run(string[] word)
 	{
+		if ((word[0] == "speed" || word[0] == "hit" || word[0] == "pickup") && Engine.scene != 2)
+		{
+			Console.WriteLine(word[0] + " works in the ride, scene 2");
+			return true;
+		}
 		switch (word[0])
 		{
 			case "frames":
@@ -92,7 +97,8 @@ public static class Program
 			Console.WriteLine("no coin ahead");
 			return;
 		}
-		Bike().transform.position = coin.transform.position;
+		Vector3 bike = Bike().transform.position;
+		Bike().transform.position = new Vector3(coin.transform.position.x, bike.y, coin.transform.position.z);
 		Engine.SendMessage(coin.gameObject, "OnTriggerEnter", Bike().transform.Find("BodyCollider").GetComponent<Collider>());
 	}
 

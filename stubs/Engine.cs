@@ -30,8 +30,6 @@ namespace UnityEngine
 		public static bool quit { get; internal set; }
 		/// <summary>What OnGUI drew in the last frame, in drawing order.</summary>
 		public static List<Drawn> drawn = new List<Drawn>();
-		/// <summary>What the scripts threw; each is also printed, and the game goes on as in Unity.</summary>
-		public static List<Exception> errors = new List<Exception>();
 
 		internal class Call
 		{
@@ -55,7 +53,6 @@ namespace UnityEngine
 			Resources.loaded.Clear();
 			PlayerPrefs.Open(prefsFile);
 			quit = false;
-			errors.Clear();
 			LoadScene(0);
 		}
 
@@ -242,9 +239,9 @@ namespace UnityEngine
 			return m;
 		}
 
+		/// <summary>What a script threw is printed, and the game goes on, as in Unity.</summary>
 		static void Report(Exception e)
 		{
-			errors.Add(e);
 			Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
 		}
 
@@ -290,7 +287,7 @@ namespace UnityEngine
 				Wake(child.gameObject);
 		}
 
-		internal static void StopCoroutines(GameObject go)
+		internal static void StopInactiveCoroutines()
 		{
 			coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
 		}
@@ -336,7 +333,7 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{

@@ -90,7 +90,6 @@ namespace UnityEngine
 		internal bool prefab;
 		public Transform transform;
 		public bool activeSelf { get; internal set; }
-		public override string name { get; set; }
 
 		public GameObject(string name)
 		{
@@ -115,7 +114,7 @@ namespace UnityEngine
 			if (value)
 				Engine.Wake(this);
 			else
-				Engine.StopCoroutines(this);
+				Engine.StopInactiveCoroutines();
 		}
 
 		public void SetActiveRecursively(bool state)
@@ -186,7 +185,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
 	}
 
 	public enum Space { World, Self }
@@ -228,11 +226,7 @@ namespace UnityEngine
 			set { localRotation = parent == null ? value.normalized : Quaternion.Inverse(parent.rotation) * value.normalized; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
 		{

@@ -221,7 +221,7 @@ public class RideTests
 		Assert.Equal(1, GameControl.coins);
 		Assert.Equal(coins.Length - 1, Play.Active("Coin(Clone)").Length);
 		Play.Frames(1);
-		Assert.Equal("1", Engine.drawn[3].content);
+		Assert.Equal("1", Play.Contents()[3]);
 	}
 
 	[Fact]
