@@ -59,6 +59,7 @@ namespace UnityEngine
 		/// <summary>Drops the old scene's objects and builds scene n; its active behaviours then wake.</summary>
 		public static void LoadScene(int n)
 		{
+			objects.ForEach(o => o.inScene = false);
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
@@ -75,10 +76,7 @@ namespace UnityEngine
 		/// <summary>Takes an object and its children out of the scene: Find doesn't see it and it gets no calls.</summary>
 		public static GameObject Prefab(GameObject go)
 		{
-			go.prefab = true;
-			objects.Remove(go);
-			foreach (Transform child in go.transform.children)
-				Prefab(child.gameObject);
+			RemoveTree(go);
 			return go;
 		}
 
@@ -178,6 +176,7 @@ namespace UnityEngine
 
 		static void RemoveTree(GameObject go)
 		{
+			go.inScene = false;
 			objects.Remove(go);
 			foreach (Transform child in go.transform.children)
 				RemoveTree(child.gameObject);

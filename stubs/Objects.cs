@@ -87,7 +87,8 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
-		internal bool prefab;
+		/// <summary>Prefabs and the objects of an old scene are outside it.</summary>
+		internal bool inScene = true;
 		public Transform transform;
 		public bool activeSelf { get; internal set; }
 
@@ -103,8 +104,6 @@ namespace UnityEngine
 		{
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-
-		internal bool inScene { get { return !prefab && Engine.objects.Contains(this); } }
 
 		public void SetActive(bool value)
 		{
