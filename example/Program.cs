@@ -62,6 +62,8 @@ public static class Program
 
 	static GameObject Bike() { return GameObject.Find(GameControl.PlayerBike); }
 
+	static Collider Body() { return Bike().transform.Find("BodyCollider").GetComponent<Collider>(); }
+
 	/// <summary>The physics' part: the chosen bike moves at v along z, its rear wheel rolling with it.</summary>
 	public static void Speed(float v)
 	{
@@ -74,7 +76,7 @@ public static class Program
 	/// <summary>The chosen bike's body collides with the nearest active collider of that name; both sides are told.</summary>
 	public static void Hit(string name)
 	{
-		Collider body = Bike().transform.Find("BodyCollider").GetComponent<Collider>();
+		Collider body = Body();
 		Collider other = Nearest(name, false);
 		if (other == null)
 		{
@@ -99,7 +101,7 @@ public static class Program
 		}
 		Vector3 bike = Bike().transform.position;
 		Bike().transform.position = new Vector3(coin.transform.position.x, bike.y, coin.transform.position.z);
-		Engine.SendMessage(coin.gameObject, "OnTriggerEnter", Bike().transform.Find("BodyCollider").GetComponent<Collider>());
+		Engine.SendMessage(coin.gameObject, "OnTriggerEnter", Body());
 	}
 
 	static Collider Nearest(string name, bool ahead)

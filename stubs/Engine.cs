@@ -189,7 +189,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Live()
 		{
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+			return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(Live).ToList();
 		}
 
 		static void Send(string message)

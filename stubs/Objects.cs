@@ -54,21 +54,19 @@ namespace UnityEngine
 
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
 		{
+			Func<object, object> remap = v => v is Object && map.ContainsKey((Object)v) ? map[(Object)v] : v;
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsDefined(typeof(NonSerializedAttribute), false))
 						continue;
-					object value = f.GetValue(from);
-					if (value is Object && map.ContainsKey((Object)value))
-						value = map[(Object)value];
-					else if (value is Object[])
+					object value = remap(f.GetValue(from));
+					if (value is Object[])
 					{
 						Array items = (Array)((Array)value).Clone();
 						for (int i = 0; i < items.Length; i++)
-							if (items.GetValue(i) is Object && map.ContainsKey((Object)items.GetValue(i)))
-								items.SetValue(map[(Object)items.GetValue(i)], i);
+							items.SetValue(remap(items.GetValue(i)), i);
 						value = items;
 					}
 					f.SetValue(to, value);
