@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -114,15 +116,23 @@ public static class Program
 			.FirstOrDefault();
 	}
 
-	/// <summary>Starts a public method of a script on the named object, as another script would with StartCoroutine.</summary>
+	/// <summary>Calls a public method of a script on the named object: a coroutine is started as another script
+	/// would with StartCoroutine, what any other method returns is printed.</summary>
 	static void Call(string objectName, string method, string argument)
 	{
 		GameObject go = GameObject.Find(objectName);
 		MonoBehaviour script = go == null ? null : go.GetComponentsInChildren(typeof(MonoBehaviour)).Cast<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(method) != null);
 		if (script == null)
+		{
 			Console.WriteLine("no script with " + method + " on " + objectName);
-		else
-			script.StartCoroutine(method, argument);
+			return;
+		}
+		var m = script.GetType().GetMethod(method);
+		object result = m.Invoke(script, m.GetParameters().Length == 0 ? null : new object[] { argument });
+		if (result is IEnumerator)
+			script.StartCoroutine((IEnumerator)result);
+		else if (m.ReturnType != typeof(void))
+			Console.WriteLine(method + ": " + result);
 	}
 
 	static void Show()
@@ -145,9 +155,44 @@ public static class Program
 			Console.WriteLine("camera: position {0}", GameObject.Find("Camera").transform.position);
 		}
 		var active = Engine.sceneObjects.Where(o => o.activeInHierarchy).ToList();
+		foreach (GameObject o in active.Where(o => new[] { "plate", "GangBike", "SuperBike", "DirtBike" }.Contains(o.name)))
+			Console.WriteLine(Looks(o));
 		Console.WriteLine("road: " + string.Join(", ", active.Where(o => o.name.StartsWith("Track")).Select(o => o.name + " z " + o.transform.position.z)));
 		Console.WriteLine("vehicles: " + string.Join(", ", active.Where(o => o.name.StartsWith("Cartoon")).Select(o => o.name + " " + o.transform.position)));
 		Console.WriteLine("coins: " + string.Join(", ", active.Where(o => o.name == "Coin(Clone)").Select(o => o.transform.position)));
 		Console.WriteLine("PlayerPrefs: " + string.Join(", ", PlayerPrefs.all.Select(p => p.Key + "=" + p.Value)));
+	}
+
+	/// <summary>A plate or bike as a player sees it: its turn, and a bike's flames, indicators, animations, steering and engine pitch.</summary>
+	static string Looks(GameObject o)
+	{
+		string line = o.name + ": rotation " + o.transform.eulerAngles;
+		foreach (string boost in new[] { "boostL", "boostR" })
+			if (o.transform.Find(boost) != null)
+				line += "  " + boost + (o.transform.Find(boost).gameObject.activeSelf ? " on" : " off");
+		foreach (string indicator in new[] { "IndicatorL", "IndicatorR" })
+			if (o.transform.Find(indicator) != null)
+				line += "  " + indicator + " " + Shown(o.transform.Find(indicator).GetComponent<Renderer>());
+		if (o.GetComponent<Animation>() != null)
+			line += "  animation " + (o.GetComponent<Animation>().played ?? "-") + "  character " + (o.transform.Find("character").GetComponent<Animation>().played ?? "-");
+		PlayerBike_Script script = o.GetComponent<PlayerBike_Script>();
+		if (script != null)
+			line += string.Format("  steerAngle {0:0.##}  pitch {1:0.##}", script.FrontWheel.steerAngle, o.GetComponent<AudioSource>().pitch);
+		return line;
+	}
+
+	/// <summary>Whether a renderer is shown, and its _TintColor once one was set.</summary>
+	static string Shown(Renderer r)
+	{
+		string shown = r.enabled ? "shown" : "hidden";
+		try
+		{
+			Color c = r.material.GetColor("_TintColor");
+			return string.Format("{0} RGBA({1:0.##}, {2:0.##}, {3:0.##}, {4:0.##})", shown, c.r, c.g, c.b, c.a);
+		}
+		catch (KeyNotFoundException)
+		{
+			return shown;
+		}
 	}
 }

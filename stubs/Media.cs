@@ -21,15 +21,16 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		string playing;
+		/// <summary>The clip last played.</summary>
+		public string played { get; private set; }
 
 		public bool Play(string animation)
 		{
-			playing = animation;
+			played = animation;
 			return true;
 		}
 
-		public bool IsPlaying(string name) { return playing == name; }
+		public bool IsPlaying(string name) { return played == name; }
 	}
 
 	public class Material
