@@ -167,12 +167,10 @@ public static class Program
 	static string Looks(GameObject o)
 	{
 		string line = o.name + ": rotation " + o.transform.eulerAngles;
-		foreach (string boost in new[] { "boostL", "boostR" })
-			if (o.transform.Find(boost) != null)
-				line += "  " + boost + (o.transform.Find(boost).gameObject.activeSelf ? " on" : " off");
-		foreach (string indicator in new[] { "IndicatorL", "IndicatorR" })
-			if (o.transform.Find(indicator) != null)
-				line += "  " + indicator + " " + Shown(o.transform.Find(indicator).GetComponent<Renderer>());
+		foreach (Transform boost in new[] { "boostL", "boostR" }.Select(o.transform.Find).Where(t => t != null))
+			line += "  " + boost.name + (boost.gameObject.activeSelf ? " on" : " off");
+		foreach (Transform indicator in new[] { "IndicatorL", "IndicatorR" }.Select(o.transform.Find).Where(t => t != null))
+			line += "  " + indicator.name + " " + Shown(indicator.GetComponent<Renderer>());
 		if (o.GetComponent<Animation>() != null)
 			line += "  animation " + (o.GetComponent<Animation>().played ?? "-") + "  character " + (o.transform.Find("character").GetComponent<Animation>().played ?? "-");
 		PlayerBike_Script script = o.GetComponent<PlayerBike_Script>();
