@@ -45,9 +45,8 @@ public class BusAI_Script : MonoBehaviour {
 			GetComponent<Rigidbody>().drag = GetComponent<Rigidbody>().velocity.magnitude / 250;
 			
 			// Reset the z component of the rotation.
-			Quaternion rotationTemp = transform.rotation;
-			rotationTemp.z = 0;
-			transform.rotation = rotationTemp;
+			Vector3 rotationTemp = transform.eulerAngles;
+			transform.rotation = Quaternion.Euler(rotationTemp.x, rotationTemp.y, 0);
 			
 			// Always set bus at max speed.
 			FrontLeftWheel.motorTorque = inputTorque;
@@ -159,6 +158,10 @@ public class BusAI_Script : MonoBehaviour {
 		if(gameObject.activeSelf == false)
 			gameObject.SetActive(true);
 		activated = false;
+		// A pooled bus starts its lane change afresh from where it is placed.
+		turned = false;
+		turning = false;
+		startPoint = transform.position.z;
 	}
 
 	//Car is at the left center of the road.
@@ -379,8 +382,7 @@ public class BusAI_Script : MonoBehaviour {
 			FrontRightWheel.motorTorque = FrontRightWheel.motorTorque * 0.5f;
 		}
 		else {
-			// This is the only place turning is cleared, and clearing it re-enables the obstacle
-			// raycast in Update.
+			// Clearing turning here, or in setPosition, re-enables the obstacle raycast in Update.
 			turning = false;
 			FrontLeftWheel.brakeTorque = 0;
 			FrontRightWheel.brakeTorque = 0;

@@ -635,8 +635,8 @@ public class GameGUI : MonoBehaviour
 		Vector2 pivotPoint = new Vector2(num2 + 0.015f * (float)this.w / 2f, num3 + 0.06f * (float)this.w - 0.015f * (float)this.w / 4f);
 		// Angle = speed × 1.5 − 120. Speed 0 gives −120°, 80 gives 0° (upright) and 160 gives
 		// +120°.
-		GUIUtility.RotateAroundPivot((float)this.currentSpeed * 1.5f - 120f, pivotPoint);
 		Matrix4x4 matrix = GUI.matrix;
+		GUIUtility.RotateAroundPivot((float)this.currentSpeed * 1.5f - 120f, pivotPoint);
 		GUI.DrawTexture(position, this.SpeedMeterNeedle);
 		GUI.matrix = matrix;
 		GUI.EndGroup();

@@ -101,7 +101,7 @@ public class SelectionMenuScript : MonoBehaviour {
 				MainGUI.normal.textColor=Color.black;
 				GUI.Label( new Rect(0.2f*BikeWidth, 0.56f*BikeHeight, 0.3f*BikeWidth,0.1f*BikeWidth), BikeName, MainGUI);
 				MainGUI.fontSize=24;
-				MainGUI.normal.textColor=new Color(193,193,193);
+				MainGUI.normal.textColor=new Color(193/255f,193/255f,193/255f);
 				GUI.Label( new Rect(0.2f*BikeWidth, 0.72f*BikeHeight, 0.3f*BikeWidth,0.1f*BikeWidth), BikeStatus, MainGUI);
 		GUI.EndGroup();
 		

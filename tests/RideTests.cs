@@ -156,7 +156,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void BusChangesLaneUntilItsEnd()
+	public void BusChangesLaneUntilItsEndAndAgainWhenPlacedAnew()
 	{
 		Play.Ride();
 		Play.Frames(280);
@@ -178,6 +178,16 @@ public class RideTests
 			bus.transform.rotation = Quaternion.Euler(0, 2, 0);
 			Play.Frames(1);
 			Assert.Equal(0, bus.FrontLeftWheel.steerAngle);
+
+			bus.transform.position = new Vector3(PosCenter + start, 2.75f, 1000);
+			bus.setPosition(position);
+			bus.transform.rotation = Quaternion.Euler(0, 2, 0);
+			Play.Frames(1);
+			Assert.Equal(0, bus.FrontLeftWheel.steerAngle);
+			bus.transform.position = new Vector3(PosCenter + start, 2.75f, 1050);
+			bus.transform.rotation = Quaternion.Euler(0, 2, 0);
+			Play.Frames(1);
+			Assert.Equal(steer, bus.FrontLeftWheel.steerAngle, 3);
 		}
 	}
 
