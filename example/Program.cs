@@ -147,11 +147,12 @@ public static class Program
 		Console.WriteLine("scene {0}  time {1:0.##}  timeScale {2}  AudioListener.pause {3}", Engine.scene, Time.time, Time.timeScale, AudioListener.pause);
 		Console.WriteLine("GameControl: PlayerBike {0}  ActiveTrack {1}  score {2}  coins {3}  Speed {4}  TopSpeed {5}  isBoosted {6}  isCrashed {7}",
 			GameControl.PlayerBike, GameControl.ActiveTrack, GameControl.score, GameControl.coins, game.Speed, game.TopSpeed, GameControl.isBoosted, game.isCrashed);
-		if (Engine.scene == 2 && Bike() != null)
+		GameObject bike = Bike();
+		if (Engine.scene == 2 && bike != null)
 		{
-			PlayerBike_Script script = Bike().GetComponent<PlayerBike_Script>();
-			Console.WriteLine("bike {0}: position {1}  velocity {2}  gear {3}", GameControl.PlayerBike, Bike().transform.position,
-				Bike().GetComponent<Rigidbody>().velocity, script == null ? "-" : script.CurrentGear.ToString());
+			PlayerBike_Script script = bike.GetComponent<PlayerBike_Script>();
+			Console.WriteLine("bike {0}: position {1}  velocity {2}  gear {3}", GameControl.PlayerBike, bike.transform.position,
+				bike.GetComponent<Rigidbody>().velocity, script == null ? "-" : script.CurrentGear.ToString());
 			Console.WriteLine("camera: position {0}", GameObject.Find("Camera").transform.position);
 		}
 		var active = Engine.sceneObjects.Where(o => o.activeInHierarchy).ToList();
@@ -171,8 +172,9 @@ public static class Program
 			line += "  " + boost.name + (boost.gameObject.activeSelf ? " on" : " off");
 		foreach (Transform indicator in new[] { "IndicatorL", "IndicatorR" }.Select(o.transform.Find).Where(t => t != null))
 			line += "  " + indicator.name + " " + Shown(indicator.GetComponent<Renderer>());
-		if (o.GetComponent<Animation>() != null)
-			line += "  animation " + (o.GetComponent<Animation>().played ?? "-") + "  character " + (o.transform.Find("character").GetComponent<Animation>().played ?? "-");
+		Animation animation = o.GetComponent<Animation>();
+		if (animation != null)
+			line += "  animation " + (animation.played ?? "-") + "  character " + (o.transform.Find("character").GetComponent<Animation>().played ?? "-");
 		PlayerBike_Script script = o.GetComponent<PlayerBike_Script>();
 		if (script != null)
 			line += string.Format("  steerAngle {0:0.##}  pitch {1:0.##}", script.FrontWheel.steerAngle, o.GetComponent<AudioSource>().pitch);

@@ -154,7 +154,7 @@ public class RoundTests
 		Assert.Same(ragdoll.transform, GameObject.Find("Camera").GetComponent<CameraSmoothFollow>().target);
 		Play.Frames(1);
 		Assert.Null(Play.Bike.GetComponent<PlayerBike_Script>());
-		Assert.Null(Play.Bike.transform.Find("character").gameObject.activeSelf ? "character" : null);
+		Assert.False(Play.Bike.transform.Find("character").gameObject.activeSelf);
 		Play.Frames(100);
 		Assert.Null(Play.Shown("GameOverBg"));
 		Play.Frames(30);
