@@ -243,24 +243,21 @@ public class GameGUI : MonoBehaviour
 		}
 		// Speed in units per second, cut to a whole number. It drives the needle angle in SetHUD.
 		this.currentSpeed = (int)this.target.GetComponent<Rigidbody>().velocity.magnitude;
-		int i = 0;
-		Touch[] touches = Input.touches;
-		for (int length = touches.Length; i < length; i++)
+		foreach (Touch touch in Input.touches)
 		{
-			Touch touch = touches[i];
 			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{
 				// Touch positions start at the bottom-left, but GUI rects start at the top-left,
 				// so y is flipped before the hit tests.
-				Vector2 vector = new Vector2(touch.position.x, (float)Screen.height - touch.position.y);
+				Vector2 touchPoint = new Vector2(touch.position.x, (float)Screen.height - touch.position.y);
 				// Boost is ignored while the brake is held. If a touch falls inside both rects,
 				// boost is checked first.
-				if (this.BoostBtnRect.Contains(vector) && !GameGUI.isBreaked)
+				if (this.BoostBtnRect.Contains(touchPoint) && !GameGUI.isBreaked)
 				{
 					GameControl.isBoosted = true;
 					GameControl.GetInstance().Speed = GameControl.GetInstance().TopSpeed;
 				}
-				else if (this.BreakBtnRect.Contains(vector))
+				else if (this.BreakBtnRect.Contains(touchPoint))
 				{
 					GameGUI.isBreaked = true;
 					GameControl.GetInstance().Speed = 0;
@@ -388,13 +385,13 @@ public class GameGUI : MonoBehaviour
 		if (this.ShowDialog)
 		{
 			this.ShowHUD = false;
-			int num = 0;
+			int bestScore = 0;
 			int score = GameControl.score;
-			// On the first run there is no stored best yet. The current score is stored and num
-			// stays 0, so the current score is shown as the top score.
+			// On the first run there is no stored best yet. The current score is stored and
+			// bestScore stays 0, so the current score is shown as the top score.
 			if (PlayerPrefs.HasKey(GameControl.BEST_SCORE_KEY))
 			{
-				num = PlayerPrefs.GetInt(GameControl.BEST_SCORE_KEY);
+				bestScore = PlayerPrefs.GetInt(GameControl.BEST_SCORE_KEY);
 			}
 			else
 			{
@@ -411,28 +408,28 @@ public class GameGUI : MonoBehaviour
 				}
 				// OnGUI runs several times a frame, so this write repeats. The PlayerPrefs.Save
 				// inside SaveCoins flushes it once a button is pressed.
-				if (num < score)
+				if (bestScore < score)
 				{
 					PlayerPrefs.SetInt(GameControl.BEST_SCORE_KEY, score);
 				}
-				object obj = RuntimeServices.op_Addition("Coins Collected : ", GameControl.coins);
-				object obj2 = RuntimeServices.op_Addition("Current Score : ", score);
+				object coinsText = RuntimeServices.op_Addition("Coins Collected : ", GameControl.coins);
+				object scoreText = RuntimeServices.op_Addition("Current Score : ", score);
 				// Shows the larger of the stored best and this round's score.
-				object obj3 = RuntimeServices.op_Addition("Your's Top Score : ", (num > score) ? num : score);
-				object obj4 = RuntimeServices.op_Addition("Over All Top Score : ", PlayerPrefs.GetInt(GameControl.GAME_BESTSCORE_KEY));
+				object topScoreText = RuntimeServices.op_Addition("Your's Top Score : ", (bestScore > score) ? bestScore : score);
+				object overallTopScoreText = RuntimeServices.op_Addition("Over All Top Score : ", PlayerPrefs.GetInt(GameControl.GAME_BESTSCORE_KEY));
 				// Height comes from the width (0.4w) to keep the artwork's proportions. At
 				// 1280x720 the dialog is 896x512 at (192, 104).
-				Rect rect = new Rect((float)this.w * 0.5f - (float)this.w * 0.7f * 0.5f, (float)this.h * 0.5f - (float)this.w * 0.4f * 0.5f, (float)this.w * 0.7f, (float)this.w * 0.4f);
+				Rect dialogRect = new Rect((float)this.w * 0.5f - (float)this.w * 0.7f * 0.5f, (float)this.h * 0.5f - (float)this.w * 0.4f * 0.5f, (float)this.w * 0.7f, (float)this.w * 0.4f);
 				this.MainGUI.normal.textColor = Color.white;
 				this.MainGUI.fontSize = (int)((float)Screen.width * 0.032f);
-				GUI.BeginGroup(rect);
-				int num2 = (int)rect.width;
-				int num3 = (int)rect.height;
-				GUI.DrawTexture(new Rect(0f, 0f, num2, num3), this.GameOverDlgTex);
-				GUI.Label(new Rect((float)num2 * 0.45f, (float)num3 * 0.2f, (float)num2 * 0.2f, (float)num2 * 0.1f), obj.ToString(), this.MainGUI);
-				GUI.Label(new Rect((float)num2 * 0.45f, (float)num3 * 0.32f, (float)num2 * 0.2f, (float)num2 * 0.1f), obj2.ToString(), this.MainGUI);
-				GUI.Label(new Rect((float)num2 * 0.45f, (float)num3 * 0.44f, (float)num2 * 0.2f, (float)num2 * 0.1f), obj3.ToString(), this.MainGUI);
-				if (GUI.Button(new Rect((float)num2 * 0.45f, (float)num3 * 0.74f, (float)num2 * 0.2f, (float)num2 * 0.08f), string.Empty, this.MenuBtnStyle))
+				GUI.BeginGroup(dialogRect);
+				int dialogWidth = (int)dialogRect.width;
+				int dialogHeight = (int)dialogRect.height;
+				GUI.DrawTexture(new Rect(0f, 0f, dialogWidth, dialogHeight), this.GameOverDlgTex);
+				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.2f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), coinsText.ToString(), this.MainGUI);
+				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.32f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), scoreText.ToString(), this.MainGUI);
+				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.44f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), topScoreText.ToString(), this.MainGUI);
+				if (GUI.Button(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.74f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.08f), string.Empty, this.MenuBtnStyle))
 				{
 					// timeScale must be back at 1 before the load, or the next scene starts
 					// frozen.
@@ -448,7 +445,7 @@ public class GameGUI : MonoBehaviour
 					GameControl.GetInstance().ResetGameData();
 					Application.LoadLevel(0);
 				}
-				if (GUI.Button(new Rect((float)num2 * 0.78f, (float)num3 * 0.74f, (float)num2 * 0.2f, (float)num2 * 0.08f), string.Empty, this.RestartBtnStyle))
+				if (GUI.Button(new Rect((float)dialogWidth * 0.78f, (float)dialogHeight * 0.74f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.08f), string.Empty, this.RestartBtnStyle))
 				{
 					Time.timeScale = 1f;
 					this.ShowDialog = false;
@@ -464,12 +461,12 @@ public class GameGUI : MonoBehaviour
 		}
 		if (GameGUI.PauseDialog)
 		{
-			Rect rect2 = new Rect((float)this.w * 0.5f - (float)this.w * 0.7f * 0.5f, (float)this.h * 0.5f - (float)this.w * 0.4f * 0.5f, (float)this.w * 0.7f, (float)this.w * 0.4f);
-			GUI.BeginGroup(rect2);
-			int num4 = (int)rect2.width;
-			int num5 = (int)rect2.height;
-			GUI.DrawTexture(new Rect(0f, 0f, num4, num5), this.PauseDlgTex);
-			if (GUI.Button(new Rect((float)num4 * 0.5f, (float)num5 * 0.12f, (float)num4 * 0.3f, (float)num4 * 0.1f), string.Empty, this.ResumeBtnStyle))
+			Rect pauseRect = new Rect((float)this.w * 0.5f - (float)this.w * 0.7f * 0.5f, (float)this.h * 0.5f - (float)this.w * 0.4f * 0.5f, (float)this.w * 0.7f, (float)this.w * 0.4f);
+			GUI.BeginGroup(pauseRect);
+			int pauseWidth = (int)pauseRect.width;
+			int pauseHeight = (int)pauseRect.height;
+			GUI.DrawTexture(new Rect(0f, 0f, pauseWidth, pauseHeight), this.PauseDlgTex);
+			if (GUI.Button(new Rect((float)pauseWidth * 0.5f, (float)pauseHeight * 0.12f, (float)pauseWidth * 0.3f, (float)pauseWidth * 0.1f), string.Empty, this.ResumeBtnStyle))
 			{
 				Time.timeScale = 1f;
 				GameGUI.PauseDialog = false;
@@ -480,7 +477,7 @@ public class GameGUI : MonoBehaviour
 					AudioListener.pause = false;
 				}
 			}
-			if (GUI.Button(new Rect((float)num4 * 0.5f, (float)num5 * 0.4f, (float)num4 * 0.3f, (float)num4 * 0.1f), string.Empty, this.MenuBtnStyle))
+			if (GUI.Button(new Rect((float)pauseWidth * 0.5f, (float)pauseHeight * 0.4f, (float)pauseWidth * 0.3f, (float)pauseWidth * 0.1f), string.Empty, this.MenuBtnStyle))
 			{
 				Time.timeScale = 1f;
 				GameGUI.PauseDialog = false;
@@ -489,7 +486,7 @@ public class GameGUI : MonoBehaviour
 				GameControl.GetInstance().ResetGameData();
 				Application.LoadLevel(0);
 			}
-			if (GUI.Button(new Rect((float)num4 * 0.5f, (float)num5 * 0.68f, (float)num4 * 0.3f, (float)num4 * 0.1f), string.Empty, this.RestartBtnStyle))
+			if (GUI.Button(new Rect((float)pauseWidth * 0.5f, (float)pauseHeight * 0.68f, (float)pauseWidth * 0.3f, (float)pauseWidth * 0.1f), string.Empty, this.RestartBtnStyle))
 			{
 				GameGUI.PauseDialog = false;
 				this.showBanner = true;
@@ -514,8 +511,8 @@ public class GameGUI : MonoBehaviour
 	{
 		// A missing key reads as 0. This adds the round's coins to the stored total, so it must
 		// run once per round or the coins are counted twice.
-		int num = GameControl.coins + PlayerPrefs.GetInt(GameControl.COINS_KEY);
-		PlayerPrefs.SetInt(GameControl.COINS_KEY, num);
+		int totalCoins = GameControl.coins + PlayerPrefs.GetInt(GameControl.COINS_KEY);
+		PlayerPrefs.SetInt(GameControl.COINS_KEY, totalCoins);
 		PlayerPrefs.Save();
 	}
 
@@ -577,12 +574,12 @@ public class GameGUI : MonoBehaviour
 		}
 		// The bar's full height in pixels. At h = 720 it is 212, which takes about 112 steps of
 		// 1.9 to fill.
-		int num = (int)(0.295f * (float)this.h);
+		int barHeight = (int)(0.295f * (float)this.h);
 		Texture texture = null;
 		// The bar grows by 1.9 px on each OnGUI call while boosting. Each time it fills, it
 		// restarts in the next colour: green, then brown, then red. Once red is full, it stays
 		// clamped at full height.
-		if (isBoosted && !((float)num < this.ww))
+		if (isBoosted && !((float)barHeight < this.ww))
 		{
 			if (this.BoostBarCount == 0)
 			{
@@ -599,16 +596,16 @@ public class GameGUI : MonoBehaviour
 			this.ww += 1.9f;
 			// The bar grows upward from a fixed bottom edge at 0.54h.
 			GUI.DrawTexture(new Rect(0.024f * (float)this.w, 0.25f * (float)this.h + 0.29f * (float)this.h - (this.ww - 0.5f), 0.025f * (float)this.w, this.ww), texture);
-			if ((float)num < this.ww)
+			if ((float)barHeight < this.ww)
 			{
 				if ((float)this.BoostBarCount < 2f)
 				{
 					this.ww = 0f;
 					this.BoostBarCount++;
 				}
-				else if ((float)num <= this.ww)
+				else if ((float)barHeight <= this.ww)
 				{
-					this.ww = num;
+					this.ww = barHeight;
 				}
 			}
 		}
@@ -622,17 +619,17 @@ public class GameGUI : MonoBehaviour
 		}
 		// The frame is drawn after the bar so it lies on top of it.
 		GUI.DrawTexture(new Rect(0.02f * (float)this.w, 0.245f * (float)this.h, 0.035f * (float)this.w, 0.3f * (float)this.h), this.BoostBarFrameTex);
-		Rect rect = new Rect(0.78f * (float)this.w, 0.2f * (float)this.h, 0.2f * (float)this.w, 0.2f * (float)this.w);
-		GUI.BeginGroup(rect);
+		Rect speedMeterRect = new Rect(0.78f * (float)this.w, 0.2f * (float)this.h, 0.2f * (float)this.w, 0.2f * (float)this.w);
+		GUI.BeginGroup(speedMeterRect);
 		GUI.DrawTexture(new Rect(0f, 0f, 0.2f * (float)this.w, 0.2f * (float)this.w), this.SpeedMeterBackground);
 		// The needle is centred across the dial. At w = 1280 the dial is 256 px wide and the
 		// needle is 19.2 px, so x = 118.4 and y is about 54.5.
-		float num2 = 0.2f * (float)this.w / 2f - 0.015f * (float)this.w / 2f;
-		float num3 = 0.2f * (float)this.w / 4.7f;
-		Rect position = new Rect(num2, num3, 0.015f * (float)this.w, 0.06f * (float)this.w);
+		float needleX = 0.2f * (float)this.w / 2f - 0.015f * (float)this.w / 2f;
+		float needleY = 0.2f * (float)this.w / 4.7f;
+		Rect position = new Rect(needleX, needleY, 0.015f * (float)this.w, 0.06f * (float)this.w);
 		// The pivot is near the needle's lower end, about 126.5 px down at w = 1280, which is
 		// close to the dial's centre at 128.
-		Vector2 pivotPoint = new Vector2(num2 + 0.015f * (float)this.w / 2f, num3 + 0.06f * (float)this.w - 0.015f * (float)this.w / 4f);
+		Vector2 pivotPoint = new Vector2(needleX + 0.015f * (float)this.w / 2f, needleY + 0.06f * (float)this.w - 0.015f * (float)this.w / 4f);
 		// Angle = speed × 1.5 − 120. Speed 0 gives −120°, 80 gives 0° (upright) and 160 gives
 		// +120°.
 		Matrix4x4 matrix = GUI.matrix;
@@ -653,14 +650,14 @@ public class GameGUI : MonoBehaviour
 	public virtual System.Collections.IEnumerator CreatePlayer(string PName)
 	{
 		string uri = "https://api.scoreoid.com/v1/createPlayer";
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("api_key", "YOUR_SCOREOID_API_KEY");
-		wWWForm.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
-		wWWForm.AddField("response", "xml");
-		wWWForm.AddField("username", PName);
-		wWWForm.AddField("score", GameControl.score);
-		wWWForm.AddField("unique_id", "2");
-		WWW www = new WWW(uri, wWWForm);
+		WWWForm form = new WWWForm();
+		form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
+		form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
+		form.AddField("response", "xml");
+		form.AddField("username", PName);
+		form.AddField("score", GameControl.score);
+		form.AddField("unique_id", "2");
+		WWW www = new WWW(uri, form);
 		yield return www;
 		if (www.error == null)
 		{
@@ -668,10 +665,10 @@ public class GameGUI : MonoBehaviour
 			// With no resolver, external entities and DTDs in the response are not fetched.
 			xmlDocument.XmlResolver = null;
 			xmlDocument.LoadXml(www.text);
-			XmlNodeList elementsByTagName = xmlDocument.GetElementsByTagName("error");
-			if (elementsByTagName.Count > 0)
+			XmlNodeList errors = xmlDocument.GetElementsByTagName("error");
+			if (errors.Count > 0)
 			{
-				String innerText = elementsByTagName[0].InnerText;
+				String innerText = errors[0].InnerText;
 				// Only this exact error text reopens the dialog with a prompt. Any other error is
 				// dropped.
 				if (innerText.Equals("A player with that username already exists"))
@@ -701,13 +698,13 @@ public class GameGUI : MonoBehaviour
 	{
 		Debug.Log("Sending Score");
 		string uri = "https://api.scoreoid.com/v1/createScore";
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("api_key", "YOUR_SCOREOID_API_KEY");
-		wWWForm.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
-		wWWForm.AddField("response", "xml");
-		wWWForm.AddField("username", PName);
-		wWWForm.AddField("score", GameControl.score);
-		WWW www = new WWW(uri, wWWForm);
+		WWWForm form = new WWWForm();
+		form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
+		form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
+		form.AddField("response", "xml");
+		form.AddField("username", PName);
+		form.AddField("score", GameControl.score);
+		WWW www = new WWW(uri, form);
 		yield return www;
 		if (www.error == null)
 		{
@@ -722,12 +719,12 @@ public class GameGUI : MonoBehaviour
 	public virtual System.Collections.IEnumerator GetPlayer()
 	{
 		string uri = "https://api.scoreoid.com/v1/getPlayer";
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("api_key", "YOUR_SCOREOID_API_KEY");
-		wWWForm.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
-		wWWForm.AddField("response", "xml");
-		wWWForm.AddField("username", "DefaultPlayer");
-		WWW www = new WWW(uri, wWWForm);
+		WWWForm form = new WWWForm();
+		form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
+		form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
+		form.AddField("response", "xml");
+		form.AddField("username", "DefaultPlayer");
+		WWW www = new WWW(uri, form);
 		yield return www;
 		if (www.error == null)
 		{
@@ -742,13 +739,13 @@ public class GameGUI : MonoBehaviour
 	public virtual System.Collections.IEnumerator GetBestScore()
 	{
 		string uri = "https://api.scoreoid.com/v1/getBestScores";
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("api_key", "YOUR_SCOREOID_API_KEY");
-		wWWForm.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
-		wWWForm.AddField("response", "xml");
-		wWWForm.AddField("order_by", "score");
-		wWWForm.AddField("limit", "1");
-		WWW www = new WWW(uri, wWWForm);
+		WWWForm form = new WWWForm();
+		form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
+		form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
+		form.AddField("response", "xml");
+		form.AddField("order_by", "score");
+		form.AddField("limit", "1");
+		WWW www = new WWW(uri, form);
 		yield return www;
 		if (www.error == null)
 		{
@@ -757,12 +754,12 @@ public class GameGUI : MonoBehaviour
 			xmlDocument.LoadXml(www.text);
 			// Only the first player and score elements are read, so the request asks for a single
 			// entry. An empty list makes this indexing throw, and nothing is saved.
-			string value = xmlDocument.GetElementsByTagName("player")[0].Attributes.GetNamedItem("username").Value;
+			string bestPlayer = xmlDocument.GetElementsByTagName("player")[0].Attributes.GetNamedItem("username").Value;
 			// int.Parse throws if the score attribute is not a whole number, and that ends the
 			// coroutine before anything is saved.
-			int num = int.Parse(xmlDocument.GetElementsByTagName("score")[0].Attributes.GetNamedItem("score").Value);
-			PlayerPrefs.SetString(GameControl.GAME_BESTSCORED_PLAYER_KEY, value);
-			PlayerPrefs.SetInt(GameControl.GAME_BESTSCORE_KEY, num);
+			int bestScore = int.Parse(xmlDocument.GetElementsByTagName("score")[0].Attributes.GetNamedItem("score").Value);
+			PlayerPrefs.SetString(GameControl.GAME_BESTSCORED_PLAYER_KEY, bestPlayer);
+			PlayerPrefs.SetInt(GameControl.GAME_BESTSCORE_KEY, bestScore);
 			PlayerPrefs.Save();
 		}
 		else
