@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -412,11 +411,11 @@ public class GameGUI : MonoBehaviour
 				{
 					PlayerPrefs.SetInt(GameControl.BEST_SCORE_KEY, score);
 				}
-				object coinsText = RuntimeServices.op_Addition("Coins Collected : ", GameControl.coins);
-				object scoreText = RuntimeServices.op_Addition("Current Score : ", score);
+				string coinsText = "Coins Collected : " + GameControl.coins;
+				string scoreText = "Current Score : " + score;
 				// Shows the larger of the stored best and this round's score.
-				object topScoreText = RuntimeServices.op_Addition("Your's Top Score : ", (bestScore > score) ? bestScore : score);
-				object overallTopScoreText = RuntimeServices.op_Addition("Over All Top Score : ", PlayerPrefs.GetInt(GameControl.GAME_BESTSCORE_KEY));
+				string topScoreText = "Your's Top Score : " + ((bestScore > score) ? bestScore : score);
+				string overallTopScoreText = "Over All Top Score : " + PlayerPrefs.GetInt(GameControl.GAME_BESTSCORE_KEY);
 				// Height comes from the width (0.4w) to keep the artwork's proportions. At
 				// 1280x720 the dialog is 896x512 at (192, 104).
 				Rect dialogRect = new Rect((float)this.w * 0.5f - (float)this.w * 0.7f * 0.5f, (float)this.h * 0.5f - (float)this.w * 0.4f * 0.5f, (float)this.w * 0.7f, (float)this.w * 0.4f);
@@ -426,9 +425,9 @@ public class GameGUI : MonoBehaviour
 				int dialogWidth = (int)dialogRect.width;
 				int dialogHeight = (int)dialogRect.height;
 				GUI.DrawTexture(new Rect(0f, 0f, dialogWidth, dialogHeight), this.GameOverDlgTex);
-				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.2f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), coinsText.ToString(), this.MainGUI);
-				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.32f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), scoreText.ToString(), this.MainGUI);
-				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.44f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), topScoreText.ToString(), this.MainGUI);
+				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.2f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), coinsText, this.MainGUI);
+				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.32f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), scoreText, this.MainGUI);
+				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.44f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), topScoreText, this.MainGUI);
 				if (GUI.Button(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.74f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.08f), string.Empty, this.MenuBtnStyle))
 				{
 					// timeScale must be back at 1 before the load, or the next scene starts
@@ -523,8 +522,8 @@ public class GameGUI : MonoBehaviour
 		this.MainGUI.normal.textColor = Color.black;
 		GUI.DrawTexture(new Rect(0f, 0f, 0.18f * (float)this.w, 0.1f * (float)this.h), this.HudBg1);
 		GUI.DrawTexture(new Rect(0.82f * (float)this.w, 0f, 0.18f * (float)this.w, 0.1f * (float)this.h), this.HudBg2);
-		GUI.Label(new Rect(0.08f * (float)this.w, 0.015f * (float)this.h, 0.2f * (float)this.w, 0.12f * (float)this.h), RuntimeServices.op_Addition(string.Empty, GameControl.score).ToString(), this.MainGUI);
-		GUI.Label(new Rect(0.92f * (float)this.w, 0.015f * (float)this.h, 0.2f * (float)this.w, 0.12f * (float)this.h), RuntimeServices.op_Addition(string.Empty, GameControl.coins).ToString(), this.MainGUI);
+		GUI.Label(new Rect(0.08f * (float)this.w, 0.015f * (float)this.h, 0.2f * (float)this.w, 0.12f * (float)this.h), string.Empty + GameControl.score, this.MainGUI);
+		GUI.Label(new Rect(0.92f * (float)this.w, 0.015f * (float)this.h, 0.2f * (float)this.w, 0.12f * (float)this.h), string.Empty + GameControl.coins, this.MainGUI);
 		// Sits at 0.595 of the screen height, just below the boost bar frame, which ends at 0.545.
 		if (GUI.Button(new Rect(0f, 0.3f * (float)this.h + 0.295f * (float)this.h, 0.07f * (float)this.w, 0.07f * (float)this.w), string.Empty, this.PauseBtnStyle))
 		{
@@ -679,7 +678,7 @@ public class GameGUI : MonoBehaviour
 			}
 			else
 			{
-				Debug.Log(RuntimeServices.op_Addition("Request Completed!: ", www.text));
+				Debug.Log("Request Completed!: " + www.text);
 				// On success the player is marked as existing, so later runs can check
 				// PLAYER_EXISTS_KEY.
 				PlayerPrefs.SetString(GameControl.PLAYER_NAME_KEY, PlayerName);
@@ -690,7 +689,7 @@ public class GameGUI : MonoBehaviour
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition("WWW Error: ", www.error));
+			Debug.Log("WWW Error: " + www.error);
 		}
 	}
 
@@ -708,11 +707,11 @@ public class GameGUI : MonoBehaviour
 		yield return www;
 		if (www.error == null)
 		{
-			Debug.Log(RuntimeServices.op_Addition("request completed!: ", www.text));
+			Debug.Log("request completed!: " + www.text);
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition("WWW Error: ", www.error));
+			Debug.Log("WWW Error: " + www.error);
 		}
 	}
 
@@ -728,11 +727,11 @@ public class GameGUI : MonoBehaviour
 		yield return www;
 		if (www.error == null)
 		{
-			Debug.Log(RuntimeServices.op_Addition("request completed!: ", www.text));
+			Debug.Log("request completed!: " + www.text);
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition("WWW Error: ", www.error));
+			Debug.Log("WWW Error: " + www.error);
 		}
 	}
 
@@ -764,7 +763,7 @@ public class GameGUI : MonoBehaviour
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition("WWW Error: ", www.error));
+			Debug.Log("WWW Error: " + www.error);
 		}
 	}
 
