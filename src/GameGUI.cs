@@ -203,10 +203,10 @@ public class GameGUI : MonoBehaviour
 		this.NameTfStyle.normal.background = (Resources.Load("TextBg") as Texture2D);
 		// Button sizes come only from screen width, which keeps them square. At 1280x720 the boost
 		// button is 230x230 and has its top-left corner at (1024, 468).
-		this.BoostBtnRect = new Rect(0.8f * (float)this.w, 0.65f * (float)this.h, 0.18f * (float)this.w, 0.18f * (float)this.w);
-		this.BreakBtnRect = new Rect(0.05f * (float)this.w, 0.7f * (float)this.h, 0.18f * (float)this.w, 0.18f * (float)this.w);
-		this.BarFrameRect = new Rect(0.8f * (float)this.w, 0.65f * (float)this.h, 0.1f * (float)this.w, 0.4f * (float)this.w);
-		this.BarInnerRect = new Rect(0.8f * (float)this.w, 0.65f * (float)this.h, 0.2f * (float)this.w, 0.2f * (float)this.w);
+		this.BoostBtnRect = new Rect(0.8f * this.w, 0.65f * this.h, 0.18f * this.w, 0.18f * this.w);
+		this.BreakBtnRect = new Rect(0.05f * this.w, 0.7f * this.h, 0.18f * this.w, 0.18f * this.w);
+		this.BarFrameRect = new Rect(0.8f * this.w, 0.65f * this.h, 0.1f * this.w, 0.4f * this.w);
+		this.BarInnerRect = new Rect(0.8f * this.w, 0.65f * this.h, 0.2f * this.w, 0.2f * this.w);
 		this.BoostBtnTex = (Resources.Load("Boost") as Texture);
 		this.BoostBtnSelectedTex = (Resources.Load("BoostPressed") as Texture);
 		this.BreakBtnTex = (Resources.Load("Break") as Texture);
@@ -227,9 +227,9 @@ public class GameGUI : MonoBehaviour
 		this.yesButtonStyle.active.background = (Resources.Load("btnYesPressed") as Texture2D);
 		// The exit dialog is 70% of the width and 60% of the height, centred. At 1280x720 that
 		// gives 896x432 at (192, 144).
-		this.exitDialogRect = new LTRect((float)this.w * 0.5f - (float)this.w * 0.7f * 0.5f, (float)this.h * 0.5f - (float)this.h * 0.6f * 0.5f, (float)this.w * 0.7f, (float)this.h * 0.6f);
-		this.yesButtonRect = new LTRect((float)this.w * 0.5f - (float)this.w * 0.125f + (float)this.w * 0.07f, (float)this.h * 0.5f - (float)this.h * 0.1f + (float)this.w * 0.1f, (float)this.w * 0.1f, (float)this.w * 0.1f);
-		this.noButtonRect = new LTRect((float)this.w * 0.5f - (float)this.w * 0.125f + (float)this.w * 0.33f, (float)this.h * 0.5f - (float)this.h * 0.1f + (float)this.w * 0.1f, (float)this.w * 0.1f, (float)this.w * 0.1f);
+		this.exitDialogRect = new LTRect(this.w * 0.5f - this.w * 0.7f * 0.5f, this.h * 0.5f - this.h * 0.6f * 0.5f, this.w * 0.7f, this.h * 0.6f);
+		this.yesButtonRect = new LTRect(this.w * 0.5f - this.w * 0.125f + this.w * 0.07f, this.h * 0.5f - this.h * 0.1f + this.w * 0.1f, this.w * 0.1f, this.w * 0.1f);
+		this.noButtonRect = new LTRect(this.w * 0.5f - this.w * 0.125f + this.w * 0.33f, this.h * 0.5f - this.h * 0.1f + this.w * 0.1f, this.w * 0.1f, this.w * 0.1f);
 	}
 
 	public virtual void Update()
@@ -248,7 +248,7 @@ public class GameGUI : MonoBehaviour
 			{
 				// Touch positions start at the bottom-left, but GUI rects start at the top-left,
 				// so y is flipped before the hit tests.
-				Vector2 touchPoint = new Vector2(touch.position.x, (float)Screen.height - touch.position.y);
+				Vector2 touchPoint = new Vector2(touch.position.x, Screen.height - touch.position.y);
 				// Boost is ignored while the brake is held. If a touch falls inside both rects,
 				// boost is checked first.
 				if (this.BoostBtnRect.Contains(touchPoint) && !GameGUI.isBreaked)
@@ -418,17 +418,17 @@ public class GameGUI : MonoBehaviour
 				string overallTopScoreText = "Over All Top Score : " + PlayerPrefs.GetInt(GameControl.GAME_BESTSCORE_KEY);
 				// Height comes from the width (0.4w) to keep the artwork's proportions. At
 				// 1280x720 the dialog is 896x512 at (192, 104).
-				Rect dialogRect = new Rect((float)this.w * 0.5f - (float)this.w * 0.7f * 0.5f, (float)this.h * 0.5f - (float)this.w * 0.4f * 0.5f, (float)this.w * 0.7f, (float)this.w * 0.4f);
+				Rect dialogRect = new Rect(this.w * 0.5f - this.w * 0.7f * 0.5f, this.h * 0.5f - this.w * 0.4f * 0.5f, this.w * 0.7f, this.w * 0.4f);
 				this.MainGUI.normal.textColor = Color.white;
-				this.MainGUI.fontSize = (int)((float)Screen.width * 0.032f);
+				this.MainGUI.fontSize = (int)(Screen.width * 0.032f);
 				GUI.BeginGroup(dialogRect);
 				int dialogWidth = (int)dialogRect.width;
 				int dialogHeight = (int)dialogRect.height;
 				GUI.DrawTexture(new Rect(0f, 0f, dialogWidth, dialogHeight), this.GameOverDlgTex);
-				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.2f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), coinsText, this.MainGUI);
-				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.32f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), scoreText, this.MainGUI);
-				GUI.Label(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.44f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.1f), topScoreText, this.MainGUI);
-				if (GUI.Button(new Rect((float)dialogWidth * 0.45f, (float)dialogHeight * 0.74f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.08f), string.Empty, this.MenuBtnStyle))
+				GUI.Label(new Rect(dialogWidth * 0.45f, dialogHeight * 0.2f, dialogWidth * 0.2f, dialogWidth * 0.1f), coinsText, this.MainGUI);
+				GUI.Label(new Rect(dialogWidth * 0.45f, dialogHeight * 0.32f, dialogWidth * 0.2f, dialogWidth * 0.1f), scoreText, this.MainGUI);
+				GUI.Label(new Rect(dialogWidth * 0.45f, dialogHeight * 0.44f, dialogWidth * 0.2f, dialogWidth * 0.1f), topScoreText, this.MainGUI);
+				if (GUI.Button(new Rect(dialogWidth * 0.45f, dialogHeight * 0.74f, dialogWidth * 0.2f, dialogWidth * 0.08f), string.Empty, this.MenuBtnStyle))
 				{
 					// timeScale must be back at 1 before the load, or the next scene starts
 					// frozen.
@@ -444,7 +444,7 @@ public class GameGUI : MonoBehaviour
 					GameControl.GetInstance().ResetGameData();
 					Application.LoadLevel(0);
 				}
-				if (GUI.Button(new Rect((float)dialogWidth * 0.78f, (float)dialogHeight * 0.74f, (float)dialogWidth * 0.2f, (float)dialogWidth * 0.08f), string.Empty, this.RestartBtnStyle))
+				if (GUI.Button(new Rect(dialogWidth * 0.78f, dialogHeight * 0.74f, dialogWidth * 0.2f, dialogWidth * 0.08f), string.Empty, this.RestartBtnStyle))
 				{
 					Time.timeScale = 1f;
 					this.ShowDialog = false;
@@ -460,12 +460,12 @@ public class GameGUI : MonoBehaviour
 		}
 		if (GameGUI.PauseDialog)
 		{
-			Rect pauseRect = new Rect((float)this.w * 0.5f - (float)this.w * 0.7f * 0.5f, (float)this.h * 0.5f - (float)this.w * 0.4f * 0.5f, (float)this.w * 0.7f, (float)this.w * 0.4f);
+			Rect pauseRect = new Rect(this.w * 0.5f - this.w * 0.7f * 0.5f, this.h * 0.5f - this.w * 0.4f * 0.5f, this.w * 0.7f, this.w * 0.4f);
 			GUI.BeginGroup(pauseRect);
 			int pauseWidth = (int)pauseRect.width;
 			int pauseHeight = (int)pauseRect.height;
 			GUI.DrawTexture(new Rect(0f, 0f, pauseWidth, pauseHeight), this.PauseDlgTex);
-			if (GUI.Button(new Rect((float)pauseWidth * 0.5f, (float)pauseHeight * 0.12f, (float)pauseWidth * 0.3f, (float)pauseWidth * 0.1f), string.Empty, this.ResumeBtnStyle))
+			if (GUI.Button(new Rect(pauseWidth * 0.5f, pauseHeight * 0.12f, pauseWidth * 0.3f, pauseWidth * 0.1f), string.Empty, this.ResumeBtnStyle))
 			{
 				Time.timeScale = 1f;
 				GameGUI.PauseDialog = false;
@@ -476,7 +476,7 @@ public class GameGUI : MonoBehaviour
 					AudioListener.pause = false;
 				}
 			}
-			if (GUI.Button(new Rect((float)pauseWidth * 0.5f, (float)pauseHeight * 0.4f, (float)pauseWidth * 0.3f, (float)pauseWidth * 0.1f), string.Empty, this.MenuBtnStyle))
+			if (GUI.Button(new Rect(pauseWidth * 0.5f, pauseHeight * 0.4f, pauseWidth * 0.3f, pauseWidth * 0.1f), string.Empty, this.MenuBtnStyle))
 			{
 				Time.timeScale = 1f;
 				GameGUI.PauseDialog = false;
@@ -485,7 +485,7 @@ public class GameGUI : MonoBehaviour
 				GameControl.GetInstance().ResetGameData();
 				Application.LoadLevel(0);
 			}
-			if (GUI.Button(new Rect((float)pauseWidth * 0.5f, (float)pauseHeight * 0.68f, (float)pauseWidth * 0.3f, (float)pauseWidth * 0.1f), string.Empty, this.RestartBtnStyle))
+			if (GUI.Button(new Rect(pauseWidth * 0.5f, pauseHeight * 0.68f, pauseWidth * 0.3f, pauseWidth * 0.1f), string.Empty, this.RestartBtnStyle))
 			{
 				GameGUI.PauseDialog = false;
 				this.showBanner = true;
@@ -518,21 +518,21 @@ public class GameGUI : MonoBehaviour
 	public virtual void SetHUD()
 	{
 		bool isBoosted = GameControl.isBoosted;
-		this.MainGUI.fontSize = (int)((float)Screen.width * 0.03f);
+		this.MainGUI.fontSize = (int)(Screen.width * 0.03f);
 		this.MainGUI.normal.textColor = Color.black;
-		GUI.DrawTexture(new Rect(0f, 0f, 0.18f * (float)this.w, 0.1f * (float)this.h), this.HudBg1);
-		GUI.DrawTexture(new Rect(0.82f * (float)this.w, 0f, 0.18f * (float)this.w, 0.1f * (float)this.h), this.HudBg2);
-		GUI.Label(new Rect(0.08f * (float)this.w, 0.015f * (float)this.h, 0.2f * (float)this.w, 0.12f * (float)this.h), string.Empty + GameControl.score, this.MainGUI);
-		GUI.Label(new Rect(0.92f * (float)this.w, 0.015f * (float)this.h, 0.2f * (float)this.w, 0.12f * (float)this.h), string.Empty + GameControl.coins, this.MainGUI);
+		GUI.DrawTexture(new Rect(0f, 0f, 0.18f * this.w, 0.1f * this.h), this.HudBg1);
+		GUI.DrawTexture(new Rect(0.82f * this.w, 0f, 0.18f * this.w, 0.1f * this.h), this.HudBg2);
+		GUI.Label(new Rect(0.08f * this.w, 0.015f * this.h, 0.2f * this.w, 0.12f * this.h), string.Empty + GameControl.score, this.MainGUI);
+		GUI.Label(new Rect(0.92f * this.w, 0.015f * this.h, 0.2f * this.w, 0.12f * this.h), string.Empty + GameControl.coins, this.MainGUI);
 		// Sits at 0.595 of the screen height, just below the boost bar frame, which ends at 0.545.
-		if (GUI.Button(new Rect(0f, 0.3f * (float)this.h + 0.295f * (float)this.h, 0.07f * (float)this.w, 0.07f * (float)this.w), string.Empty, this.PauseBtnStyle))
+		if (GUI.Button(new Rect(0f, 0.3f * this.h + 0.295f * this.h, 0.07f * this.w, 0.07f * this.w), string.Empty, this.PauseBtnStyle))
 		{
 			AudioListener.pause = true;
 			GameGUI.PauseDialog = true;
 			this.ShowHUD = false;
 			Time.timeScale = 0f;
 		}
-		if (GUI.Button(new Rect(0f, 0.1f * (float)this.h, 0.08f * (float)this.w, 0.08f * (float)this.w), string.Empty, this.CameraBtnStyle))
+		if (GUI.Button(new Rect(0f, 0.1f * this.h, 0.08f * this.w, 0.08f * this.w), string.Empty, this.CameraBtnStyle))
 		{
 			// The camera cycles through heights 5, 14 and 3.5. The check uses exact float
 			// equality, so any other height makes the button do nothing. The button is also
@@ -573,12 +573,12 @@ public class GameGUI : MonoBehaviour
 		}
 		// The bar's full height in pixels. At h = 720 it is 212, which takes about 112 steps of
 		// 1.9 to fill.
-		int barHeight = (int)(0.295f * (float)this.h);
+		int barHeight = (int)(0.295f * this.h);
 		Texture texture = null;
 		// The bar grows by 1.9 px on each OnGUI call while boosting. Each time it fills, it
 		// restarts in the next colour: green, then brown, then red. Once red is full, it stays
 		// clamped at full height.
-		if (isBoosted && !((float)barHeight < this.ww))
+		if (isBoosted && !(barHeight < this.ww))
 		{
 			if (this.BoostBarCount == 0)
 			{
@@ -594,15 +594,15 @@ public class GameGUI : MonoBehaviour
 			}
 			this.ww += 1.9f;
 			// The bar grows upward from a fixed bottom edge at 0.54h.
-			GUI.DrawTexture(new Rect(0.024f * (float)this.w, 0.25f * (float)this.h + 0.29f * (float)this.h - (this.ww - 0.5f), 0.025f * (float)this.w, this.ww), texture);
-			if ((float)barHeight < this.ww)
+			GUI.DrawTexture(new Rect(0.024f * this.w, 0.25f * this.h + 0.29f * this.h - (this.ww - 0.5f), 0.025f * this.w, this.ww), texture);
+			if (barHeight < this.ww)
 			{
-				if ((float)this.BoostBarCount < 2f)
+				if (this.BoostBarCount < 2)
 				{
 					this.ww = 0f;
 					this.BoostBarCount++;
 				}
-				else if ((float)barHeight <= this.ww)
+				else if (barHeight <= this.ww)
 				{
 					this.ww = barHeight;
 				}
@@ -614,25 +614,25 @@ public class GameGUI : MonoBehaviour
 			this.ww = 0f;
 			this.BoostBarCount = 0;
 			texture = this.BoostBarGreenTex;
-			GUI.DrawTexture(new Rect(0.024f * (float)this.w, 0.25f * (float)this.h, 0.025f * (float)this.w, 0.29f * (float)this.h), this.BoostBarGreenTex);
+			GUI.DrawTexture(new Rect(0.024f * this.w, 0.25f * this.h, 0.025f * this.w, 0.29f * this.h), this.BoostBarGreenTex);
 		}
 		// The frame is drawn after the bar so it lies on top of it.
-		GUI.DrawTexture(new Rect(0.02f * (float)this.w, 0.245f * (float)this.h, 0.035f * (float)this.w, 0.3f * (float)this.h), this.BoostBarFrameTex);
-		Rect speedMeterRect = new Rect(0.78f * (float)this.w, 0.2f * (float)this.h, 0.2f * (float)this.w, 0.2f * (float)this.w);
+		GUI.DrawTexture(new Rect(0.02f * this.w, 0.245f * this.h, 0.035f * this.w, 0.3f * this.h), this.BoostBarFrameTex);
+		Rect speedMeterRect = new Rect(0.78f * this.w, 0.2f * this.h, 0.2f * this.w, 0.2f * this.w);
 		GUI.BeginGroup(speedMeterRect);
-		GUI.DrawTexture(new Rect(0f, 0f, 0.2f * (float)this.w, 0.2f * (float)this.w), this.SpeedMeterBackground);
+		GUI.DrawTexture(new Rect(0f, 0f, 0.2f * this.w, 0.2f * this.w), this.SpeedMeterBackground);
 		// The needle is centred across the dial. At w = 1280 the dial is 256 px wide and the
 		// needle is 19.2 px, so x = 118.4 and y is about 54.5.
-		float needleX = 0.2f * (float)this.w / 2f - 0.015f * (float)this.w / 2f;
-		float needleY = 0.2f * (float)this.w / 4.7f;
-		Rect position = new Rect(needleX, needleY, 0.015f * (float)this.w, 0.06f * (float)this.w);
+		float needleX = 0.2f * this.w / 2f - 0.015f * this.w / 2f;
+		float needleY = 0.2f * this.w / 4.7f;
+		Rect position = new Rect(needleX, needleY, 0.015f * this.w, 0.06f * this.w);
 		// The pivot is near the needle's lower end, about 126.5 px down at w = 1280, which is
 		// close to the dial's centre at 128.
-		Vector2 pivotPoint = new Vector2(needleX + 0.015f * (float)this.w / 2f, needleY + 0.06f * (float)this.w - 0.015f * (float)this.w / 4f);
+		Vector2 pivotPoint = new Vector2(needleX + 0.015f * this.w / 2f, needleY + 0.06f * this.w - 0.015f * this.w / 4f);
 		// Angle = speed × 1.5 − 120. Speed 0 gives −120°, 80 gives 0° (upright) and 160 gives
 		// +120°.
 		Matrix4x4 matrix = GUI.matrix;
-		GUIUtility.RotateAroundPivot((float)this.currentSpeed * 1.5f - 120f, pivotPoint);
+		GUIUtility.RotateAroundPivot(this.currentSpeed * 1.5f - 120f, pivotPoint);
 		GUI.DrawTexture(position, this.SpeedMeterNeedle);
 		GUI.matrix = matrix;
 		GUI.EndGroup();
@@ -640,10 +640,10 @@ public class GameGUI : MonoBehaviour
 
 	public virtual void ShowLoading()
 	{
-		GUI.DrawTexture(new Rect(0f, 0f, (float)this.w, (float)this.h), this.LoadingTex);
-		this.MainGUI.fontSize = (int)((float)Screen.width * 0.075f);
+		GUI.DrawTexture(new Rect(0f, 0f, this.w, this.h), this.LoadingTex);
+		this.MainGUI.fontSize = (int)(Screen.width * 0.075f);
 		this.MainGUI.normal.textColor = Color.white;
-		GUI.Label(new Rect((float)this.w * 0.5f - (float)this.w * 0.3f * 0.5f, (float)this.h * 0.5f - (float)this.w * 0.1f * 0.5f, (float)this.w * 0.3f, (float)this.w * 0.1f), "Loading...", this.MainGUI);
+		GUI.Label(new Rect(this.w * 0.5f - this.w * 0.3f * 0.5f, this.h * 0.5f - this.w * 0.1f * 0.5f, this.w * 0.3f, this.w * 0.1f), "Loading...", this.MainGUI);
 	}
 
 	public virtual System.Collections.IEnumerator CreatePlayer(string PName)
