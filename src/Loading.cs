@@ -34,9 +34,7 @@ public class Loading : MonoBehaviour {
 	} 
 
 	public virtual void Update () {
-		bool b=true;
-
-		if(showtitle==b)
+		if(showtitle)
 		{
 			// Progress follows time since startup: at 4 s it is 0.4, and it reaches 1 at 10 s.
 			progress=Time.time*0.1f;

@@ -136,10 +136,9 @@ public class MainMenuScript : MonoBehaviour {
 			AudioListener.pause = true;
 		}
 		// Resets GUI alpha to fully opaque before the buttons are drawn.
-		float a = 1.0f;
-		Color i = GUI.color;
-		i.a=a;
-		GUI.color=i;
+		Color guiColor = GUI.color;
+		guiColor.a=1.0f;
+		GUI.color=guiColor;
 		// Play Button
 		if(GUI.Button(PlayBtnRect.rect, string.Empty, PlayBtnStyle)) {
 			// The scene switch runs one second after the click, through PlayGame.

@@ -245,9 +245,9 @@ public class PlayerBike_Script : MonoBehaviour
             AudioListener.pause = false;
 
         // Each indicator needs a Renderer. They start hidden until FlameOn or braking shows them.
-        for (int foo = 0; foo < Indicators.Length; foo++)
+        for (int i = 0; i < Indicators.Length; i++)
         {
-            Indicators[foo].GetComponent<Renderer>().enabled = false;
+            Indicators[i].GetComponent<Renderer>().enabled = false;
         }
 	}
 		
@@ -259,10 +259,10 @@ public class PlayerBike_Script : MonoBehaviour
     {
         if (!GameGUI.isBreaked)
         {
-            for (int foo = 0; foo < Indicators.Length; foo++)
+            for (int i = 0; i < Indicators.Length; i++)
             {
-                Indicators[foo].GetComponent<Renderer>().material.SetColor("_TintColor", Color.yellow);
-                Indicators[foo].GetComponent<Renderer>().enabled = true;
+                Indicators[i].GetComponent<Renderer>().material.SetColor("_TintColor", Color.yellow);
+                Indicators[i].GetComponent<Renderer>().enabled = true;
             }
             StartCoroutine(FlameOff(0.5f)); 
         }
@@ -275,9 +275,9 @@ public class PlayerBike_Script : MonoBehaviour
     public virtual IEnumerator FlameOff(float waitForSec)
     {
         yield return new WaitForSeconds(waitForSec);
-        for (int foo = 0; foo < Indicators.Length; foo++)
+        for (int i = 0; i < Indicators.Length; i++)
         {
-            Indicators[foo].GetComponent<Renderer>().enabled = false;
+            Indicators[i].GetComponent<Renderer>().enabled = false;
         }
     } 
     
@@ -421,10 +421,10 @@ public class PlayerBike_Script : MonoBehaviour
 			GetComponent<AudioSource>().pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 1.0f;
 			GetComponent<AudioSource>().volume = Mathf.Abs(EngineRPM / MinEngineRPM) + 0.2f;
             FrontWheel.brakeTorque = 100;
-            for (int foo = 0; foo < Indicators.Length; foo++)
+            for (int i = 0; i < Indicators.Length; i++)
             {
-                Indicators[foo].GetComponent<Renderer>().material.SetColor("_TintColor", Color.red);
-                Indicators[foo].GetComponent<Renderer>().enabled = true;
+                Indicators[i].GetComponent<Renderer>().material.SetColor("_TintColor", Color.red);
+                Indicators[i].GetComponent<Renderer>().enabled = true;
             }
 		}
 		else
@@ -488,8 +488,8 @@ public class PlayerBike_Script : MonoBehaviour
         // The threshold is drawn again every frame from 600 to 799, because the int max of
         // Random.Range is exclusive. Passing it resets the counter and places a coin pattern ahead
         // of the rider.
-        int num = UnityEngine.Random.Range(600, 800);
-        if (disForCoins > num)
+        int coinThreshold = UnityEngine.Random.Range(600, 800);
+        if (disForCoins > coinThreshold)
         {
             disForCoins = 0;
             StartCoroutine("placeCoins", transform.position);

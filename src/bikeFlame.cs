@@ -13,15 +13,15 @@ public class bikeFlame : MonoBehaviour {
 		InvokeRepeating ("FlameOn",1,2);
 
 		// Indicators start hidden and are shown only while the flame is off.
-		foreach (Transform ua in Indicators) {
-			ua.GetComponent<Renderer>().enabled = false;
+		foreach (Transform indicator in Indicators) {
+			indicator.GetComponent<Renderer>().enabled = false;
 		}
 	}
 	public virtual void  FlameOn (){
 			boostL.SetActiveRecursively(true);
 			boostR.SetActiveRecursively(true);
-			foreach (Transform ua in Indicators) {
-			ua.GetComponent<Renderer>().enabled = false;
+			foreach (Transform indicator in Indicators) {
+			indicator.GetComponent<Renderer>().enabled = false;
 			}
 		
 			// The flame is switched off one second later, before the next FlameOn two seconds on.
@@ -29,8 +29,8 @@ public class bikeFlame : MonoBehaviour {
 	}
 	public virtual IEnumerator  FlameOff ( float waitForSec  ){
 			yield return new WaitForSeconds (waitForSec);
-			foreach (Transform ua in Indicators) {
-				ua.GetComponent<Renderer>().enabled = true;
+			foreach (Transform indicator in Indicators) {
+				indicator.GetComponent<Renderer>().enabled = true;
 			}
 			boostL.SetActiveRecursively(false);
 			boostR.SetActiveRecursively(false);

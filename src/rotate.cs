@@ -4,14 +4,14 @@ using UnityEngine;
 public class rotate : MonoBehaviour {
 	Vector3 endPosition = Vector3.zero;
 	Vector3 startPosition = Vector3.zero;
-	private bool gx=true;
+	private bool spinning=true;
 	private float direction=0.6f;
 	private float startPosX; 
 private float endPosX; 
 private float deltaX; 
 	public virtual void Update () {
 		
-		if(gx)
+		if(spinning)
 		transform.Rotate(0,direction,0,Space.World);
 if (Input.touchCount>0){
 	
@@ -20,7 +20,7 @@ if (Input.touchCount>0){
 	TouchPhase touchPhase = touch.phase;
 // Touching stops the spin and records where the swipe began.
 if(touchPhase==TouchPhase.Began){
-gx=false;
+spinning=false;
 startPosX = touch.position.x; 
 }
 if(touchPhase==TouchPhase.Canceled){
@@ -30,7 +30,7 @@ continue;
 // On release, a right-to-left swipe (start x greater than end x) spins positive and left-to-right
 // spins negative. A zero-length tap keeps the previous direction.
 if(touchPhase==TouchPhase.Ended){
-gx=true;
+spinning=true;
 endPosX = touch.position.x; 
 deltaX = startPosX - endPosX; 
 if(deltaX > 0) 
