@@ -667,7 +667,7 @@ public class GameGUI : MonoBehaviour
 			XmlNodeList errors = xmlDocument.GetElementsByTagName("error");
 			if (errors.Count > 0)
 			{
-				String innerText = errors[0].InnerText;
+				string innerText = errors[0].InnerText;
 				// Only this exact error text reopens the dialog with a prompt. Any other error is
 				// dropped.
 				if (innerText.Equals("A player with that username already exists"))
